@@ -146,6 +146,25 @@ public class GameTests {
 	}
 
 	[Fact]
+	public void PedalsDriveAndBrake(){
+		CarController car = Tractor();
+		pedal pedals = Add<pedal>("pedal");
+		pedals.car = car;
+		pedals.gazstyle = new GUIStyle();
+		pedals.frenstyle = new GUIStyle();
+		Col(car, 2).rpm = Col(car, 3).rpm = 50;
+		Frame(pedals, "OnGUI", T(1, 430, 250, TouchPhase.Stationary));
+		Step(car);
+		Assert.True(Col(car, 2).motorTorque > 0);
+		Frame(pedals, "OnGUI");
+		Step(car, 30);
+		Assert.Equal(0f, Col(car, 2).motorTorque);
+		Frame(pedals, "OnGUI", T(2, 350, 260, TouchPhase.Stationary));
+		Step(car);
+		Assert.Equal(car.brakeTorque, Col(car, 2).brakeTorque);
+	}
+
+	[Fact]
 	public void GearButtonTogglesReverse(){
 		vites gear = Add<vites>("vites");
 		gear.car = Add<CarController>("tractor");
