@@ -61,7 +61,7 @@ public class CarController : MonoBehaviour {
 	public float speed;
 
 	float totaldist;
-	float rpmtodist;
+	float rpmtodist = 1f/60f;	// 1 rpm = 1 m/min, in m/s
 	float wantedRPM = 0;
 	float motorRPM = 0;
 	float killEngine = 0;

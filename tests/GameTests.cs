@@ -139,10 +139,13 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void TractorWheels(){
+	public void TractorWheelsAndDistance(){
 		CarController car = Tractor();
 		Assert.Equal(1.2f, Col(car, 1).radius);
 		Assert.Equal(1.8f, Col(car, 2).radius);
+		Col(car, 2).rpm = Col(car, 3).rpm = 600;
+		Step(car, 50);
+		Assert.Equal(10f, car.TotalDistance, 3);	// 600 m/min for a second
 	}
 
 	[Fact]
