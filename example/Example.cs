@@ -1,5 +1,4 @@
 // The start: does the engine's part with the stand-ins of stubs/, so that the game runs here.
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 
