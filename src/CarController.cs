@@ -251,7 +251,7 @@ public class CarController : MonoBehaviour {
 		}
 		// Moves 10% of the way toward 5500 × accel each step; from 0 at full throttle, that is
 		// 550, then 1045.
-		wantedRPM = (5500.0f) * accel *.1f + wantedRPM * 0.9f;
+		wantedRPM = 5500.0f * accel *.1f + wantedRPM * 0.9f;
 		float rpm = 0f;
 		int rpmcount = 0;
 		bool floorContact = false;
@@ -292,7 +292,7 @@ public class CarController : MonoBehaviour {
 		// calculate the traveled distance assuming 1 rpm = 1 m/min on a newly made Car(tm) :) - so multiply by mileage to get distance I guess :)
 		totaldist+= rpm * rpmtodist * dt;
 		// lerp the motor value as opposed to snapping it - so you dont lose revs when changing gear
-		motorRPM = 0.95f * motorRPM + 0.05f * Mathf.Abs((rpm*gears[currentGear]));
+		motorRPM = 0.95f * motorRPM + 0.05f * Mathf.Abs(rpm*gears[currentGear]);
 		if (motorRPM > 5500.0f)
 			motorRPM = 5500.0f;
 
